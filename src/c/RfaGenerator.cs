@@ -175,9 +175,6 @@ namespace ValdaTro
             AutoScaleDimensions = new SizeF(6.0f, 13.0f);
             AutoScaleMode = AutoScaleMode.Font;
             
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            
             ClientSize = new Size(780, 558);
             Controls.Add(parametersPanel);
             Controls.Add(targetSelectionPanel);

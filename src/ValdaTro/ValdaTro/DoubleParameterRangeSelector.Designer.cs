@@ -147,8 +147,6 @@ namespace ValdaTro
       // 
       this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
       this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-      this.AutoSize = true;
-      this.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
       this.Controls.Add(this.layoutPanel);
       this.MinimumSize = new System.Drawing.Size(0, 40);
       this.Name = "DoubleParameterRangeSelector";

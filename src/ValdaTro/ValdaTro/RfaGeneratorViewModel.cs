@@ -105,6 +105,37 @@ namespace ValdaTro
         handler(value0, value1);
     }
 
+    public void Run()
+    {
+      int[] steps = new int[this.m_parametersVM.Count];
+      int[] maxSteps = new int[this.m_parametersVM.Count];
+      for (int i = 0; i < steps.Length; i++)
+      {
+        steps[i] = this.m_parametersVM[i].Activated ? 0 : -1;
+        maxSteps[i] = this.m_parametersVM[i].NumSteps - 1;
+      }
+      Document document = this.ActiveDocument.Document;
+      string folder = Path.GetDirectoryName(this.m_outputPath);
+      do
+      {
+        using (Transaction transaction = new Transaction(document, "RFA Generator"))
+        {
+          transaction.Start();
+          FailureHandlingOptions options = transaction.GetFailureHandlingOptions();
+          options.SetFailuresPreprocessor(this);
+          transaction.SetFailureHandlingOptions(options);
+          AlterVariables(steps);
+          if (transaction.Commit() == TransactionStatus.Committed)
+          {
+            SaveAsOptions saveOptions = new SaveAsOptions();
+            saveOptions.OverwriteExistingFile = true;
+            document.SaveAs(Path.Combine(folder, CreateModelName(steps) + ".rfa"), saveOptions);
+          }
+        }
+      }
+      while (CalculateNextStep(steps, maxSteps));
+    }
+
     private void AlterVariables(int[] currSteps)
     {
       for (int i = 0; i < currSteps.Length; i++)
