@@ -18,7 +18,7 @@ using System.IO;
 
 namespace Autodesk.Revit.DB
 {
-    public enum StorageType { Integer, Double, String }
+    public enum StorageType { Integer, Double }
 
     public enum UnitType { UT_Undefined, UT_Custom, UT_Length, UT_Number }
 
