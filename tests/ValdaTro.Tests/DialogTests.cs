@@ -46,6 +46,19 @@ namespace ValdaTro.Tests
         }
 
         [Fact]
+        public void BindingKeepsTheRangeWhenTheLimitsMoveAboveTheControls()
+        {
+            DoubleParameterRangeSelectorViewModel breite = Table().Parameters[0];
+            breite.AbsMinValue = 150;
+
+            using (var row = new DoubleParameterRangeSelector { Model = breite })
+            {
+                Assert.Equal(new[] { 600.0, 2400.0 }, new[] { breite.SelMinValue, breite.SelMaxValue });
+                Assert.Equal(new[] { 600m, 2400m }, new[] { Find<NumericUpDown>(row, "minimumControl").Value, Find<NumericUpDown>(row, "maximumControl").Value });
+            }
+        }
+
+        [Fact]
         public void RowControlsChangeTheRow()
         {
             using (var row = new DoubleParameterRangeSelector { Model = Table().Parameters[0] })

@@ -37,6 +37,20 @@ namespace ValdaTro.Tests
         }
 
         [Fact]
+        public void WithoutOutputFileTheFamiliesGoBesideTheFamily()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            File.Copy(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Tisch.rfa"), Path.Combine(folder, "Tisch.rfa"));
+            var table = new RfaGeneratorViewModel { Revit = Open(Path.Combine(folder, "Tisch.rfa")) };
+            table.Parameters[0].NumSteps = 1;
+            table.Parameters[2].NumSteps = 1;
+
+            table.Run();
+
+            Assert.Equal(new[] { "Tisch.rfa", "Tisch-600-400.rfa" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(name => name));
+        }
+
+        [Fact]
         public void RowWithOneStepGivesItsMinimum()
         {
             DoubleParameterRangeSelectorViewModel breite = Table().Parameters[0];

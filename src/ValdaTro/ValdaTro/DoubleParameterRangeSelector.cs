@@ -21,6 +21,7 @@ namespace ValdaTro
     }
 
     private DoubleParameterRangeSelectorViewModel viewModel;
+    private bool binding;
 
     public DoubleParameterRangeSelectorViewModel Model
     {
@@ -65,6 +66,7 @@ namespace ValdaTro
         this.activateCheckBox.Text = vm.ParameterName;
         this.activateCheckBox.Checked = viewModel.Activated;
 
+        this.binding = true;
         this.minimumControl.ReadOnly = !viewModel.Activated;
         this.minimumControl.Minimum = (decimal)viewModel.AbsMinValue;
         this.minimumControl.Maximum = (decimal)viewModel.AbsMaxValue;
@@ -76,6 +78,7 @@ namespace ValdaTro
         this.maximumControl.Maximum = (decimal)viewModel.AbsMaxValue;
         this.maximumControl.Value = (decimal)viewModel.SelMaxValue;
         this.maximumControl.TabStop = viewModel.Activated;
+        this.binding = false;
 
         this.stepControl.ReadOnly = !viewModel.Activated;
         this.stepControl.Minimum = minStep;
@@ -130,12 +133,16 @@ namespace ValdaTro
 
     private void minimumControl_ValueChanged(object sender, EventArgs e)
     {
+      if (this.binding)
+        return;
       var value = this.minimumControl.Value;
       this.viewModel.SelMinValue = (double)value;
     }
 
     private void maximumControl_ValueChanged(object sender, EventArgs e)
     {
+      if (this.binding)
+        return;
       var value = this.maximumControl.Value;
       this.viewModel.SelMaxValue = (double)value;
     }

@@ -115,7 +115,7 @@ namespace ValdaTro
         maxSteps[i] = this.m_parametersVM[i].NumSteps - 1;
       }
       Document document = this.ActiveDocument.Document;
-      string folder = Path.GetDirectoryName(this.m_outputPath);
+      string folder = Path.GetDirectoryName(this.m_outputPath ?? document.PathName);
       do
       {
         using (Transaction transaction = new Transaction(document, "RFA Generator"))
