@@ -98,11 +98,11 @@ namespace ValdaTro
 
     public virtual event PropertyChangedEventHandler PropertyChanged;
 
-    protected virtual void RaisePropertyChanged(object value0, PropertyChangedEventArgs value1)
+    protected virtual void RaisePropertyChanged(object sender, PropertyChangedEventArgs e)
     {
       PropertyChangedEventHandler handler = this.PropertyChanged;
       if (handler != null)
-        handler(value0, value1);
+        handler(sender, e);
     }
 
     public void Run()
