@@ -60,10 +60,9 @@ namespace ValdaTro
     {
       int minStep = 1;
       int maxStep = 100;
-      var vm = viewModel;
-      if (vm != null)
+      if (viewModel != null)
       {
-        this.activateCheckBox.Text = vm.ParameterName;
+        this.activateCheckBox.Text = viewModel.ParameterName;
         this.activateCheckBox.Checked = viewModel.Activated;
 
         this.binding = true;
@@ -135,22 +134,19 @@ namespace ValdaTro
     {
       if (this.binding)
         return;
-      var value = this.minimumControl.Value;
-      this.viewModel.SelMinValue = (double)value;
+      this.viewModel.SelMinValue = (double)this.minimumControl.Value;
     }
 
     private void maximumControl_ValueChanged(object sender, EventArgs e)
     {
       if (this.binding)
         return;
-      var value = this.maximumControl.Value;
-      this.viewModel.SelMaxValue = (double)value;
+      this.viewModel.SelMaxValue = (double)this.maximumControl.Value;
     }
 
     private void stepControl_ValueChanged(object sender, EventArgs e)
     {
-      var value = this.stepControl.Value;
-      this.viewModel.NumSteps = (int)value;
+      this.viewModel.NumSteps = (int)this.stepControl.Value;
     }
   }
 }
