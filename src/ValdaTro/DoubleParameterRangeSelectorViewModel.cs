@@ -213,7 +213,7 @@ namespace ValdaTro
 
         public Double CalculateStepValue(int index)
         {
-            return (selMaxValue - selMinValue) / Math.Max(numSteps - 1, 1) * (double)index + selMinValue;
+            return (selMaxValue - selMinValue) / Math.Max(numSteps - 1, 1) * index + selMinValue;
         }
         
         public virtual event PropertyChangedEventHandler PropertyChanged;
